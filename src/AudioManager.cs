@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AudioManager : MonoBehaviour
+{
+    /// <summary>
+    /// Empty component with no behaviour.
+    /// </summary>
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
