@@ -107,9 +107,9 @@ public class GangsterAiWithGun : MonoBehaviour
 
     public void DecreaseHealth(float val)
     {
-        healthChange.Invoke();
-
         health = health - val;
+
+        healthChange.Invoke();
 
         if (health <= 0)
         {

@@ -19,8 +19,8 @@ public class HealthShowingGangsterGun : MonoBehaviour
     public void ChangeHealthImage()
     {
 
-        // Fill assumes 100 maximum health; the event fires before DecreaseHealth subtracts, so the
-        // bar shows the previous value.
+        // Fill assumes 100 maximum health; the event fires after DecreaseHealth subtracts, so the
+        // bar shows the new value.
         healthImage.fillAmount = gangster.health / 100;
 
         if (gangster.health <= 0)

@@ -89,6 +89,7 @@ public class LevelSelection : MonoBehaviour {
 
 
 	public void btnSelect(){
+		MianMenu.levelNo = levelNo;
 		Application.LoadLevel (Application.loadedLevel + 1);
 	}
 

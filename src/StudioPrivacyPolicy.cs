@@ -1,0 +1,7 @@
+public enum StudioPrivacyPolicy
+{
+    ObroLix,
+    NordaVio,
+    RaltaZo,
+    Valmefen
+}
