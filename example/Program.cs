@@ -91,7 +91,8 @@ public static class Program
         GameManager game = GameManager.instance;
         UIManager ui = UIManager.instance;
         GameObject player = game.currentPlayerState;
-        Console.WriteLine($"{step}: panel {Array.FindIndex(ui.panels, p => p.activeSelf)}; "
+        int panel = Array.FindIndex(ui.panels, p => p.activeSelf);
+        Console.WriteLine($"{step}: panel {(panel < 0 ? "none" : panel)}; "
             + (player ? $"player {player.name} at {player.transform.position}; " : "")
             + $"enter button {ui.btnEnterCarDoor.activeInHierarchy}, exit button {ui.btnExitCarDoor.activeInHierarchy}; "
             + $"city {(game.activateCity.city1[0].activeSelf ? 1 : 2)}; "
