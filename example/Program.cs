@@ -50,7 +50,7 @@ public static class Program
         game.ThirdPerson.transform.position = new Vector3(3, 0, 0);
         Frames(11);
         Report("the player walks up to the parked car");
-        Click(UIManager.instance.btnEnterCarDoor);
+        Scenes.Click("Enter Car");
         Frames(2);
         Report("enter clicked");
         Transform triggers = game.activateCity.transform;
@@ -59,10 +59,10 @@ public static class Program
         game.Car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
         Frames(2);
         Report("the car stops");
-        Click(UIManager.instance.btnExitCarDoor);
+        Scenes.Click("Exit Car");
         Frames(3);
         Report("exit clicked");
-        Click(UIManager.instance.btnEnterCarDoor);
+        Scenes.Click("Enter Car");
         Frames(2);
         Report("enter clicked again");
         Drive(game.transform.GetChild(MianMenu.levelNo).GetChild(0).gameObject, 5);
@@ -73,8 +73,6 @@ public static class Program
     {
         for (int i = 0; i < count; i++) Engine.Step();
     }
-
-    static void Click(GameObject button) => button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 
     // Drives the player's car to the trigger and delivers its OnTriggerEnter.
     static void Drive(GameObject trigger, float speed)

@@ -46,7 +46,6 @@ public class GameTests
         for (int i = 0; i < count; i++) Engine.Step();
     }
 
-    static void Click(GameObject button) => button.GetComponent<Button>().onClick.Invoke();
     static int ActivePanel() => Array.FindIndex(UIManager.instance.panels, p => p.activeSelf);
     static int[] ActiveChildren(Transform t) => Enumerable.Range(0, t.childCount).Where(i => t.GetChild(i).gameObject.activeSelf).ToArray();
     static void Trigger(Component trigger, GameObject other) => trigger.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
@@ -69,7 +68,7 @@ public class GameTests
         GameManager.instance.ThirdPerson.transform.position = new Vector3(3, 0, 0);
         Frames(11);
         Assert.True(UIManager.instance.btnEnterCarDoor.activeSelf);
-        Click(UIManager.instance.btnEnterCarDoor);
+        Scenes.Click("Enter Car");
         Frames(1);
         return GameManager.instance.Car;
     }
@@ -188,7 +187,7 @@ public class GameTests
         Assert.Equal(car, game.policeCarContainer.transform.GetChild(0).GetComponent<PoliceCarAI>().FollowTarget);
         car.transform.position = new Vector3(0, 0, 50);
         Frames(1);
-        Click(ui.btnExitCarDoor);
+        Scenes.Click("Exit Car");
         Frames(1);
         Assert.False(car);
         Assert.True(game.ThirdPerson.activeSelf);
