@@ -198,7 +198,7 @@ public static class Scenes
 
         pickup = Add<RotateAlong>("Pickup");
         pickup.axis = Vector3.up;
-        pickup.angle = 10;
+        pickup.angle = 100;
     }
 
     static GameObject Make(string name, Transform parent = null, bool active = true)

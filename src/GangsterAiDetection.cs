@@ -12,10 +12,10 @@ public class GangsterAiDetection : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        if(col.CompareTag("Player"))
+        if(col.CompareTag("Player") && enabled)
         {
             // The first player to enter arms the parent gangster; the trigger then disables
-            // itself.
+            // itself, and a disabled one, which still gets the message, ignores it.
             transform.parent.GetComponent<GangsterAiWithGun>().target = col.gameObject;
             transform.parent.GetComponent<GangsterAiWithGun>().isactivateAttack = true;
 

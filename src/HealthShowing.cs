@@ -17,6 +17,11 @@ public class HealthShowing : MonoBehaviour
         healthImage.fillAmount = 1;
     }
 
+    private void OnDisable()
+    {
+        ai_controller.onReceiveDamage.RemoveListener(ChangeHealthImage);
+    }
+
 
     public void ChangeHealthImage(vDamage val)
     {

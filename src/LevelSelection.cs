@@ -24,7 +24,7 @@ public class LevelSelection : MonoBehaviour {
 		levelImage.sprite = levelImages_sprites [levelNo];
 		setBestTime (PlayerPrefs.GetFloat ("LevelTime" + levelNo));
 		unlockAndRewardScenerio (levelNo);
-		levelsContainer.transform.localPosition = new Vector3 (levelsContainer.transform.position.x, yPos [levelNo], levelsContainer.transform.position.z);
+		levelsContainer.transform.localPosition = new Vector3 (levelsContainer.transform.localPosition.x, yPos [levelNo], levelsContainer.transform.localPosition.z);
 
 		music_source.volume = PlayerPrefs.GetFloat ("MusicValue");
 		sound_source.volume = PlayerPrefs.GetFloat ("SoundValue");

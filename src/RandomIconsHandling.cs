@@ -154,7 +154,8 @@ public class RandomIconsHandling : MonoBehaviour
         {
             num = Random.Range(0, icons_count);
 
-            int i = index - 1;
+            // Once every icon is shown, a slot may repeat one, so the scan is skipped.
+            int i = index < icons_count ? index - 1 : -1;
 
             for (; i >= 0; i--)
             {
@@ -164,8 +165,7 @@ public class RandomIconsHandling : MonoBehaviour
                 }
             }
 
-            // The scan leaves i at -1 whether or not a match was found, so the first draw is
-            // accepted here.
+            // A match leaves i at -2 and the draw is redone; none leaves it at -1.
             if (i == -1)
             {
                 a = false;

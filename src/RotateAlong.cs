@@ -13,7 +13,7 @@ public class RotateAlong : MonoBehaviour
 
     void Update()
     {
-        // Rotates by angle degrees around axis every frame, so the speed depends on frame rate.
-        transform.RotateAround(axis, angle);
+        // Rotates by angle degrees a second around axis, whatever the frame rate.
+        transform.RotateAround(axis, angle * Time.deltaTime);
     }
 }

@@ -440,6 +440,10 @@ public class GameTests
             Scenes.icons.UpdateIcons();
             Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Scenes.icons.button_parent.transform.GetChild(i).GetComponent<Image>().sprite).Distinct().Count());
         }
+        // Fewer icons than slots: the spare slot repeats one instead of drawing forever.
+        Engine.build = scene => { Scenes.Build(scene); Scenes.icons.icon_info = Scenes.icons.icon_info.Take(2).ToArray(); };
+        Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Load(1)).Wait(2000));
+        Assert.Equal(2, Enumerable.Range(0, 3).Select(i => Scenes.icons.button_parent.transform.GetChild(i).GetComponent<Image>().sprite).Distinct().Count());
     }
 
     [Fact]
@@ -491,11 +495,13 @@ public class GameTests
     }
 
     [Fact]
-    public void PropSpinsEveryFrame()
+    public void PropSpinsAtItsSpeedWhateverTheFrameRate()
     {
         Engine.Load(2);
         Frames(3);
         Assert.Equal(30, Scenes.pickup.transform.eulerAngles.y, 3);
+        Engine.Step(0.3f);
+        Assert.Equal(60, Scenes.pickup.transform.eulerAngles.y, 3);
     }
 
     [Fact]
