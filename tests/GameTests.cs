@@ -434,16 +434,17 @@ public class GameTests
     [Fact]
     public void IconsNeverRepeatWithinOneRefresh()
     {
+        int Shown() => Enumerable.Range(0, 3).Select(i => Scenes.icons.button_parent.transform.GetChild(i).GetComponent<Image>().sprite).Distinct().Count();
         Engine.Load(1);
         for (int n = 0; n < 50; n++)
         {
             Scenes.icons.UpdateIcons();
-            Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Scenes.icons.button_parent.transform.GetChild(i).GetComponent<Image>().sprite).Distinct().Count());
+            Assert.Equal(3, Shown());
         }
         // Fewer icons than slots: the spare slot repeats one instead of drawing forever.
         Engine.build = scene => { Scenes.Build(scene); Scenes.icons.icon_info = Scenes.icons.icon_info.Take(2).ToArray(); };
         Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Load(1)).Wait(2000));
-        Assert.Equal(2, Enumerable.Range(0, 3).Select(i => Scenes.icons.button_parent.transform.GetChild(i).GetComponent<Image>().sprite).Distinct().Count());
+        Assert.Equal(2, Shown());
     }
 
     [Fact]
