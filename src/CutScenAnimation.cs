@@ -7,19 +7,19 @@ public class CutScenAnimation : MonoBehaviour
 
     public PlayableDirector playable_director;
 
-    private bool isPlaying;
+    private bool hasEnded;
 
     private void OnEnable()
     {
-        isPlaying = false;
+        hasEnded = false;
     }
 
     // Update is called once per frame
     void Update()
     {
-         // Runs once after the timeline stops playing; isPlaying is reset in OnEnable so the
+         // Runs once after the timeline stops playing; hasEnded is reset in OnEnable so the
          // cutscene can end again when re-enabled.
-         if (playable_director.isActiveAndEnabled && playable_director.state != PlayState.Playing && !isPlaying)
+         if (playable_director.isActiveAndEnabled && playable_director.state != PlayState.Playing && !hasEnded)
         {
 
             Camera.main.GetComponent<CinemachineBrain>().enabled = false;
@@ -31,7 +31,7 @@ public class CutScenAnimation : MonoBehaviour
 
             UIManager.instance.activatingPanels(7);
 
-            isPlaying = true;
+            hasEnded = true;
         }
     }
 }
