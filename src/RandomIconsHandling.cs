@@ -139,7 +139,7 @@ public class RandomIconsHandling : MonoBehaviour
     public int DuplicationCheck(int index)
     {
 
-        bool a = true;
+        bool drawing = true;
         int num = 0;
 
         if(index == 0)
@@ -147,10 +147,10 @@ public class RandomIconsHandling : MonoBehaviour
             num = Random.Range(0, icons_count);
         }
 
-        //a false means Don't process
+        //drawing false means Don't process
         //true means continue to process
 
-        while (a && index > 0)
+        while (drawing && index > 0)
         {
             num = Random.Range(0, icons_count);
 
@@ -168,7 +168,7 @@ public class RandomIconsHandling : MonoBehaviour
             // A match leaves i at -2 and the draw is redone; none leaves it at -1.
             if (i == -1)
             {
-                a = false;
+                drawing = false;
             }
         }
 
