@@ -266,9 +266,6 @@ public class GameManager : MonoBehaviour
 
         }
 
-        // total_timer is read but not used in this method.
-        float total_timer = PlayerPrefs.GetFloat(MianMenu.levelNo + "Timer");
-
         // Unlocks the next level only when finishing the highest unlocked one, capped at level 9.
         if (MianMenu.levelNo == PlayerPrefs.GetInt("Levels") && MianMenu.levelNo < 9 )
         {

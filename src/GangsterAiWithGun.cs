@@ -47,10 +47,9 @@ public class GangsterAiWithGun : MonoBehaviour
 
             transform.LookAt(target.transform);
 
-            float distToTarget = navagent.remainingDistance;
             // Fires only when the path is complete and the target is within 11 units by both path
             // and straight-line distance.
-            if (distToTarget != Mathf.Infinity && navagent.pathStatus == NavMeshPathStatus.PathComplete
+            if (navagent.remainingDistance != Mathf.Infinity && navagent.pathStatus == NavMeshPathStatus.PathComplete
                 && navagent.remainingDistance < 11f && Vector3.Distance(transform.position, target.transform.position) < 11f)
             {
                 // Counts attackTime down and clamps it at zero; at zero a shot is fired and the
@@ -114,7 +113,7 @@ public class GangsterAiWithGun : MonoBehaviour
         if (health <= 0)
         {
             // Requires a MeleCombatLevelComplete on the parent to count the death.
-            Instantiate(doll, transform.position, Quaternion.Euler(new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z)));
+            Instantiate(doll, transform.position, Quaternion.Euler(transform.eulerAngles));
             transform.parent.GetComponent<MeleCombatLevelComplete>().checkEnemyDead();
 
             Destroy(this.gameObject);

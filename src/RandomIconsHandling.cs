@@ -119,9 +119,7 @@ public class RandomIconsHandling : MonoBehaviour
             // icons.
             link_index[i] = DuplicationCheck(i);
 
-            int index = link_index[i];
-
-            icon_positions[i].sprite = icon_info[index].icon;
+            icon_positions[i].sprite = icon_info[link_index[i]].icon;
             anim[i].Play();
         }
 
@@ -179,9 +177,7 @@ public class RandomIconsHandling : MonoBehaviour
     public void GameLinks(int index)
     {
         // Maps the clicked slot to the icon it currently shows.
-        int i = link_index[index];
-
-        Application.OpenURL(icon_info[i].link);
+        Application.OpenURL(icon_info[link_index[index]].link);
     }
 
     #endregion
